@@ -1,0 +1,19 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Holds no behaviour; ads are shown from Colliders.GameOver.
+/// </summary>
+public class Ads : MonoBehaviour
+{
+    void Start()
+    {
+       
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+     
+    }
+}
