@@ -22,8 +22,7 @@ public class Object
         copy.components.ForEach(c => c.gameObject = copy);
         copy.transform.position = position;
         Engine.Objects.Add(copy);
-        Engine.Send(copy, "Awake");
-        Engine.Send(copy, "Start");
+        Engine.AwakeAndStart(copy);
         return copy;
     }
 }
@@ -92,8 +91,8 @@ public static class Engine
     public static List<GameObject> Objects = new List<GameObject>();
     public static bool Quit;
     internal static int Pending = -1;
-    static List<(float at, MonoBehaviour owner, Action act)> timers = new List<(float, MonoBehaviour, Action)>();
-    static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
+    static List<(float at, MonoBehaviour owner, Action act)> timers = new();
+    static HashSet<(Collider2D, Collider2D)> touching = new();
 
     public static void Run(float seconds)
     {
@@ -109,8 +108,7 @@ public static class Engine
             Application.loadedLevel = Pending;
             Pending = -1;
             Scenes[Application.loadedLevel]();
-            All<MonoBehaviour>().ToList().ForEach(b => b.SendMessage("Awake"));
-            All<MonoBehaviour>().ToList().ForEach(b => b.SendMessage("Start"));
+            AwakeAndStart(Objects.ToArray());
         }
         Time.deltaTime = Time.timeScale / 60f;
         Time.time += Time.deltaTime;
@@ -129,10 +127,16 @@ public static class Engine
     // Live components, in the order they were added.
     public static IEnumerable<T> All<T>() where T : Component
     {
-        return Objects.ToList().SelectMany(o => o.components.OfType<T>()).ToList().Where(c => Objects.Contains(c.gameObject));
+        return Objects.SelectMany(o => o.components.OfType<T>()).ToList().Where(c => Objects.Contains(c.gameObject));
     }
 
     internal static void After(float seconds, MonoBehaviour owner, Action act) => timers.Add((Time.time + seconds, owner, act));
+
+    internal static void AwakeAndStart(params GameObject[] objects)
+    {
+        foreach (string message in new[] { "Awake", "Start" })
+            Array.ForEach(objects, o => Send(o, message));
+    }
 
     internal static void Send(GameObject go, string message, params object[] args)
     {
@@ -153,7 +157,7 @@ public static class Engine
         HashSet<(Collider2D, Collider2D)> now = boxes.SelectMany((a, i) => boxes.Skip(i + 1)
             .Where(b => (a.GetComponent<Rigidbody2D>() ?? b.GetComponent<Rigidbody2D>()) != null && Overlap(a.transform.position, a.size, b.transform.position, b.size))
             .Select(b => (a, b))).ToHashSet();
-        foreach ((Collider2D a, Collider2D b) in now.Except(touching).ToList())
+        foreach ((Collider2D a, Collider2D b) in now.Except(touching))
         {
             Send(a.gameObject, "OnCollisionEnter2D", new Collision2D { gameObject = b.gameObject });
             Send(b.gameObject, "OnCollisionEnter2D", new Collision2D { gameObject = a.gameObject });
