@@ -31,7 +31,7 @@ public class Fly : MonoBehaviour
             Time.timeScale = 1;
             PauseButton.image.sprite = Pause;
             PauseTxt.text = string.Empty;
-            ses.volume = 0.8f;
+            ses.volume = PlayerPrefs.GetInt("Sound") == 1 ? 0.8f : 0f;
         }
     }
     void Awake()

@@ -24,7 +24,7 @@ public class GameTests
 
     static Vector3 Player => Get<Transform>("Player").position;
 
-    static object PauseState => (Time.timeScale, Get<Button>("Pause_Resume").image.sprite.name, Get<Text>("PauseTxt").text, Get<AudioSource>("Music").volume);
+    static object PauseState => (Time.timeScale, Get<Button>("Pause_Resume").image.sprite.name, Get<Text>("PauseTxt").text);
 
     static void Do(params string[] commands) => commands.ToList().ForEach(Program.Do);
 
@@ -75,6 +75,8 @@ public class GameTests
         Assert.Equal(sprite, Get<Button>("SoundSet").image.sprite.name);
         Do("click Play");
         Assert.Equal((volume, volume), (Get<AudioSource>("Player").volume, Get<AudioSource>("Music").volume));
+        Do("click Pause_Resume", "click Pause_Resume");
+        Assert.Equal(volume * 0.8f, Get<AudioSource>("Music").volume);
     }
 
     [Fact]
@@ -130,9 +132,9 @@ public class GameTests
         Do("click Play", "wait 1", "click Pause_Resume");
         var paused = (Player, Fly.Score);
         Do("wait 1");
-        Assert.Equal((paused, (0f, "Resume", "GAME PAUSED", 0f)), ((Player, Fly.Score), PauseState));
+        Assert.Equal((paused, (0f, "Resume", "GAME PAUSED")), ((Player, Fly.Score), PauseState));
         Do("click Pause_Resume", "wait 0.5");
-        Assert.Equal((1f, "Pause", "", 0.8f), PauseState);
+        Assert.Equal((1f, "Pause", ""), PauseState);
         Assert.True(Fly.Score > paused.Score);
     }
 

@@ -45,7 +45,7 @@ public class Camera : Component
 public class Animation : Component
 {
     // Host side: each clip's length in seconds, set by the scene, and the clip played last.
-    public Dictionary<string, float> clips = new Dictionary<string, float>();
+    public Dictionary<string, float> clips = new();
     public string clip;
     float end;
 

@@ -30,7 +30,7 @@ public class Object
 public class GameObject : Object
 {
     public string tag = "Untagged";
-    public List<Component> components = new List<Component>();
+    public List<Component> components = new();
     public Transform transform => GetComponent<Transform>();
 
     // Host side: live in the loaded scene unless it is a prefab.
@@ -88,7 +88,7 @@ public class MonoBehaviour : Component
 public static class Engine
 {
     public static Action[] Scenes = new Action[2];
-    public static List<GameObject> Objects = new List<GameObject>();
+    public static List<GameObject> Objects = new();
     public static bool Quit;
     internal static int Pending = -1;
     static List<(float at, MonoBehaviour owner, Action act)> timers = new();
@@ -125,10 +125,7 @@ public static class Engine
     }
 
     // Live components, in the order they were added.
-    public static IEnumerable<T> All<T>() where T : Component
-    {
-        return Objects.SelectMany(o => o.components.OfType<T>()).ToList().Where(c => Objects.Contains(c.gameObject));
-    }
+    public static IEnumerable<T> All<T>() where T : Component => Objects.SelectMany(o => o.components.OfType<T>()).ToList().Where(c => Objects.Contains(c.gameObject));
 
     internal static void After(float seconds, MonoBehaviour owner, Action act) => timers.Add((Time.time + seconds, owner, act));
 
