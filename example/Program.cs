@@ -8,8 +8,6 @@ using UnityEngine.UI;
 
 public static class Program
 {
-    public static Canvas OverCanvas;
-
     public static void Main()
     {
         Start();
@@ -66,7 +64,7 @@ public static class Program
         {
             Vector3 p = Find("Player").transform.position, c = Camera.main.transform.position;
             Console.WriteLine($"player ({p.x:0.00}, {p.y:0.00}), camera ({c.x:0.00}, {c.y:0.00}, {c.z:0})");
-            Console.WriteLine("viruses " + GameObject.FindGameObjectsWithTag("Virus").Length + ", game over menu " + (OverCanvas.enabled ? "shown" : "hidden"));
+            Console.WriteLine("viruses " + GameObject.FindGameObjectsWithTag("Virus").Length + ", game over menu " + (Find("GameOverCanvas").GetComponent<Canvas>().enabled ? "shown" : "hidden"));
         }
     }
 
@@ -109,8 +107,8 @@ public static class Program
         fly.PauseButton.image.sprite = fly.Pause;
         colliders.anim = anim;
         colliders.DieSfx = new AudioClip { name = "Die" };
-        OverCanvas = colliders.GameOverCanvas = new GameObject("GameOverCanvas").AddComponent<Canvas>();
-        OverCanvas.enabled = false;
+        colliders.GameOverCanvas = new GameObject("GameOverCanvas").AddComponent<Canvas>();
+        colliders.GameOverCanvas.enabled = false;
         colliders.Scoretxt = AddText("Scoretxt");
         colliders.BestScoretxt = AddText("BestScoretxt");
         foreach (Action press in new Action[] { colliders.Home, colliders.Again, colliders.Rate })

@@ -189,9 +189,9 @@ public class GameTests
         Assert.Equal(("Die", true, 8f, 0f), (Get<Animation>("Player").clip, Get<Collider2D>("Player").isTrigger, body.gravityScale, Player.x));
         Assert.Single(Regex.Matches(output.ToString(), "sound: Die"));
         Do("wait 1.4");
-        Assert.False(Program.OverCanvas.enabled || body.isKinematic);
+        Assert.False(Get<Canvas>("GameOverCanvas").enabled || body.isKinematic);
         Do("wait 0.2");
-        Assert.True(Program.OverCanvas.enabled && body.isKinematic);
+        Assert.True(Get<Canvas>("GameOverCanvas").enabled && body.isKinematic);
         Assert.Equal(("SCORE\n1", "BEST SCORE\n1"), (Get<Text>("Scoretxt").text, Get<Text>("BestScoretxt").text));
     }
 

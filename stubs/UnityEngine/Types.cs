@@ -71,7 +71,7 @@ public static class Application
 // In memory; a missing key, or one of the other type, reads 0.
 public static class PlayerPrefs
 {
-    static Dictionary<string, object> keys = new Dictionary<string, object>();
+    static Dictionary<string, object> keys = new();
 
     public static int GetInt(string key) => keys.GetValueOrDefault(key) is int i ? i : 0;
     public static float GetFloat(string key) => keys.GetValueOrDefault(key) is float f ? f : 0f;
