@@ -39,7 +39,7 @@ public class Colliders : MonoBehaviour
             GetComponent<Collider2D>().isTrigger = true;
             rbody.gravityScale = 8f;
             StartCoroutine(OverMenu());
-            GetComponent<Transform>().transform.position = new Vector3(0, transform.position.y, transform.position.z);
+            transform.position = new Vector3(0, transform.position.y, transform.position.z);
             // Stops Fly adding score and forcing upward velocity, so gravity takes over.
             CanGainScore = false;
         }
