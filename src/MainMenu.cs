@@ -34,10 +34,8 @@ public class MainMenu : MonoBehaviour
         }
         else if (PlayerPrefs.GetFloat("BestScore") > 20 && PlayerPrefs.GetFloat("BestScore") <= 50)
         {
-            {
-                BestScore.color = new Color32(170, 170, 170, 255);
-                BestScore.text = "Silver League\n".ToUpper() + PlayerPrefs.GetFloat("BestScore").ToString("N0");
-            }
+            BestScore.color = new Color32(170, 170, 170, 255);
+            BestScore.text = "Silver League\n".ToUpper() + PlayerPrefs.GetFloat("BestScore").ToString("N0");
         }
         else if (PlayerPrefs.GetFloat("BestScore") > 50 && PlayerPrefs.GetFloat("BestScore") <= 100)
         {
