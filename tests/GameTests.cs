@@ -1,4 +1,4 @@
-// The jobs of shared/jobs.md through the scenes example/ builds, and the rules they rest on. The
+// The game through the scenes example/ builds: what a player can do, and the rules it rests on. The
 // engine's state is static: the tests stay in this one class, which xunit runs one at a time.
 using System.IO;
 using System.Linq;
@@ -16,7 +16,7 @@ public class GameTests
         System.Console.SetOut(output);
         PlayerPrefs.DeleteAll();
         Time.timeScale = 1f;
-        UnityEngine.Random.source = new System.Random();
+        Random.source = new System.Random();
         Program.Start();
     }
 
@@ -218,7 +218,7 @@ public class GameTests
     [InlineData(0, false)]
     public void OneGameOverInFiveShowsAnAd(int draw, bool shown)
     {
-        UnityEngine.Random.source = new Draws(draw);
+        Random.source = new Draws(draw);
         GameOver();
         Assert.Equal(shown, output.ToString().Contains("ad shown for game YOUR_UNITY_ADS_GAME_ID"));
     }
